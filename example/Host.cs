@@ -67,7 +67,7 @@ public class Host
 					break;
 			}
 		}
-		catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+		catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException || e is InvalidCastException)
 		{
 			output.WriteLine("usage: send OBJECT, MESSAGE[, OTHER] | wait SECONDS | mouse X, Y | set OBJECT, FIELD, VALUE | show [OBJECT]");
 		}

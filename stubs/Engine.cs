@@ -46,7 +46,6 @@ namespace UnityEngine
 				}
 			}
 			copy.name = source.name + "(Clone)";
-			copy.transform.parent = null;
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			Engine.AwakePending();

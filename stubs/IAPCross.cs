@@ -45,7 +45,7 @@ namespace IAPC.Android.Core
 		/// <summary>The owned item's purchase once the inventory is loaded, else null.</summary>
 		public Purchase GetPurchase(string sku)
 		{
-			return IsInventoryLoaded && owned.Contains(sku) ? new Purchase(sku) : null;
+			return IsInventoryLoaded && owned.Contains(sku) ? new Purchase() : null;
 		}
 
 		/// <summary>Always answers unpaid: a failed result and no purchase.</summary>
@@ -87,11 +87,5 @@ namespace IAPC.Android.Util
 
 	public class Purchase
 	{
-		public Purchase(string sku)
-		{
-			Sku = sku;
-		}
-
-		public string Sku { get; private set; }
 	}
 }
