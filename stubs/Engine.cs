@@ -252,7 +252,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> destroyed = new List<GameObject>();
 		internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		internal static string pendingLevel;
 		internal static bool loading;
 		internal static double time;
@@ -492,12 +492,11 @@ namespace UnityEngine
 		/// <summary>Calls a script's method by name, printing what it throws, as Unity's console does.</summary>
 		internal static bool Call(MonoBehaviour script, string methodName, object value)
 		{
-			Type type = script.GetType();
-			string key = type.FullName + "." + methodName;
+			(Type, string) key = (script.GetType(), methodName);
 			MethodInfo method;
 			if (!methods.TryGetValue(key, out method))
 			{
-				method = type.GetMethod(methodName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+				method = key.Item1.GetMethod(methodName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
 				methods[key] = method;
 			}
 			if (method == null)
