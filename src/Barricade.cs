@@ -17,11 +17,14 @@ public class Barricade : MonoBehaviour {
 	/// </summary>
 	public List<GameObject> boards = new List<GameObject>();
 	
-	GameObject MissingBoard()
+	/// <summary>
+	/// The first plank that is nailed on, or the first that is off; null when there is none.
+	/// </summary>
+	GameObject FirstBoard(bool nailed)
 	{
 		foreach(GameObject board in boards)
 		{
-			if(!board.activeSelf)
+			if(board.activeSelf == nailed)
 			{
 				return board;
 			}
@@ -35,13 +38,11 @@ public class Barricade : MonoBehaviour {
 	/// </summary>
 	public void Damage()
 	{
-		foreach(GameObject board in boards)
+		GameObject board = FirstBoard(true);
+		
+		if(board != null)
 		{
-			if(board.activeSelf)
-			{
-				board.SetActive(false);
-				return;
-			}
+			board.SetActive(false);
 		}
 	}
 	
@@ -50,7 +51,7 @@ public class Barricade : MonoBehaviour {
 	/// </summary>
 	public IEnumerator Repair()
 	{
-		GameObject board = MissingBoard();
+		GameObject board = FirstBoard(false);
 		
 		if(board != null)
 		{
@@ -69,7 +70,7 @@ public class Barricade : MonoBehaviour {
 	/// </summary>
 	void OnTriggerStay(Collider other)
 	{
-		if(other.gameObject.name == "Player" && MissingBoard() != null)
+		if(other.gameObject.name == "Player" && FirstBoard(false) != null)
 		{
 			switch(gameObject.name)
 			{
