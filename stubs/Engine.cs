@@ -312,11 +312,11 @@ namespace UnityEngine
 			}
 			foreach (Routine r in routines.ToList())
 			{
-				if (routines.Contains(r) && !r.owner.gameObject.activeInHierarchy)
+				if (!r.owner.gameObject.activeInHierarchy)
 				{
 					routines.Remove(r);
 				}
-				else if (routines.Contains(r) && (r.resumeAt < 0 ? r.frame < frameCount : time >= r.resumeAt - 1e-6))
+				else if (r.resumeAt < 0 ? r.frame < frameCount : time >= r.resumeAt - 1e-6)
 				{
 					Step(r);
 				}
