@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -59,9 +60,10 @@ public static class Scenes
 	static T With<T>(string name, GameObject parent, GameObject player, float x = 0, float z = 0) where T : Component, new()
 	{
 		T script = Make(name, parent, x, 0, z).AddComponent<T>();
-		if (typeof(T).GetField("player") != null)
+		FieldInfo field = typeof(T).GetField("player");
+		if (field != null)
 		{
-			typeof(T).GetField("player").SetValue(script, player);
+			field.SetValue(script, player);
 		}
 		return script;
 	}
@@ -113,7 +115,7 @@ public static class Scenes
 		Client c = player.AddComponent<Client>();
 		player.AddComponent<AudioSource>();
 		player.AddComponent<Collider>();
-		foreach (var clip in typeof(Client).GetFields())
+		foreach (FieldInfo clip in typeof(Client).GetFields())
 		{
 			if (clip.FieldType == typeof(AudioClip))
 			{
