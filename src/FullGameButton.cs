@@ -102,6 +102,16 @@ public class FullGameButton : MonoBehaviour
 		}
     }
 	
+	/// <summary>
+	/// The store outlives the menu, so the handlers leave with this button; a menu loaded again
+	/// attaches its own.
+	/// </summary>
+	void OnDestroy()
+	{
+		IAPCross.Instance.OnConnectCompleteEvent 	-= HandleOnConnectCompleteEvent;
+		IAPCross.Instance.OnPurchaseCompleteEvent 	-= HandleOnPurchaseCompleteEvent;
+	}
+	
 	void OnApplicationQuit()
     {
 		// must call IAPCross.Instance.Dispose when app gets done using IAP or on app quit

@@ -92,6 +92,10 @@ namespace UnityEngine
 
 		public void SetActive(bool value)
 		{
+			if (removed)
+			{
+				throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
+			}
 			active = value;
 			if (value && !Engine.loading)
 			{
@@ -170,6 +174,14 @@ namespace UnityEngine
 			Engine.Routine r = new Engine.Routine { owner = this, body = routine };
 			Engine.routines.Add(r);
 			Engine.Step(r);
+		}
+	}
+
+	/// <summary>What the engine throws when a destroyed object is used.</summary>
+	public class MissingReferenceException : Exception
+	{
+		public MissingReferenceException(string message) : base(message)
+		{
 		}
 	}
 
@@ -266,13 +278,10 @@ namespace UnityEngine
 		/// <summary>Every object of the scene, active or not, in creation order.</summary>
 		public static IEnumerable<GameObject> Objects { get { return objects; } }
 
-		/// <summary>Forgets every scene, prefab, object and time, as at the program's start.</summary>
+		/// <summary>Destroys the objects left, and forgets every scene, prefab and time, as at the program's start.</summary>
 		public static void Reset()
 		{
-			objects.Clear();
-			scripts.Clear();
-			routines.Clear();
-			destroyed.Clear();
+			Unload();
 			prefabs.Clear();
 			scenes.Clear();
 			LevelLoaded = null;
@@ -360,14 +369,7 @@ namespace UnityEngine
 			}
 			string level = pendingLevel;
 			pendingLevel = null;
-			foreach (GameObject g in objects)
-			{
-				g.removed = true;
-			}
-			objects.Clear();
-			scripts.Clear();
-			routines.Clear();
-			destroyed.Clear();
+			Unload();
 			if (!scenes.ContainsKey(level))
 			{
 				Console.WriteLine("Level '" + level + "' couldn't be loaded.");
@@ -382,6 +384,29 @@ namespace UnityEngine
 				LevelLoaded(level);
 			}
 			AwakePending();
+		}
+
+		/// <summary>Every object of the scene is destroyed, and its woken scripts get OnDestroy.</summary>
+		static void Unload()
+		{
+			SendDestroy(scripts);
+			foreach (GameObject g in objects)
+			{
+				g.removed = true;
+			}
+			objects.Clear();
+			scripts.Clear();
+			routines.Clear();
+			destroyed.Clear();
+		}
+
+		/// <summary>OnDestroy goes to the scripts that have woken, as Unity sends it.</summary>
+		static void SendDestroy(IEnumerable<MonoBehaviour> leaving)
+		{
+			foreach (MonoBehaviour script in leaving.Where(s => s.awoken).ToList())
+			{
+				Call(script, "OnDestroy", null);
+			}
 		}
 
 		/// <summary>Runs the pending Awake and Start of every active script.</summary>
@@ -449,6 +474,7 @@ namespace UnityEngine
 		static List<GameObject> Remove(GameObject root)
 		{
 			List<GameObject> hierarchy = Hierarchy(root).ToList();
+			SendDestroy(scripts.Where(s => hierarchy.Contains(s.gameObject)));
 			objects.RemoveAll(hierarchy.Contains);
 			scripts.RemoveAll(s => hierarchy.Contains(s.gameObject));
 			return hierarchy;

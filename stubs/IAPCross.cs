@@ -1,6 +1,7 @@
 // Stand-in for the Android in-app billing plug-in (IAPC.Android.Core / IAPC.Android.Util), which
 // is not rebuilt: the store connects at once and answers every purchase unpaid, so nothing becomes
-// owned. Only a test's own call to RecordOwnedForTest marks an item as owned.
+// owned. Only a test's own call to RecordOwnedForTest or PayNextPurchaseForTest marks an item as
+// owned.
 using System;
 using System.Collections.Generic;
 using IAPC.Android.Util;
@@ -11,6 +12,7 @@ namespace IAPC.Android.Core
 	{
 		static readonly IAPCross instance = new IAPCross();
 		readonly HashSet<string> owned = new HashSet<string>();
+		bool payNextForTest;
 
 		public static IAPCross Instance { get { return instance; } }
 
@@ -48,14 +50,20 @@ namespace IAPC.Android.Core
 			return IsInventoryLoaded && owned.Contains(sku) ? new Purchase() : null;
 		}
 
-		/// <summary>Always answers unpaid: a failed result and no purchase.</summary>
+		/// <summary>Answers unpaid, a failed result and no purchase, unless a test paid for this one.</summary>
 		public void Purchase(string sku)
 		{
 			IsPuchaseInProgress = true;
 			IsPuchaseInProgress = false;
+			bool paid = payNextForTest;
+			payNextForTest = false;
+			if (paid)
+			{
+				owned.Add(sku);
+			}
 			if (OnPurchaseCompleteEvent != null)
 			{
-				OnPurchaseCompleteEvent(new IAPCrossResult(true), null);
+				OnPurchaseCompleteEvent(new IAPCrossResult(!paid), paid ? new Purchase() : null);
 			}
 		}
 
@@ -69,6 +77,12 @@ namespace IAPC.Android.Core
 		public void RecordOwnedForTest(string sku)
 		{
 			owned.Add(sku);
+		}
+
+		/// <summary>For tests only: the next purchase is paid. No start, setting or scene calls it.</summary>
+		public void PayNextPurchaseForTest()
+		{
+			payNextForTest = true;
 		}
 	}
 }

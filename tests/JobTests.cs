@@ -31,6 +31,13 @@ public class JobTests
 		Application.Quit();
 		Assert.False(IAPCross.Instance.IsConnected);
 
+		// A paid purchase opens the game after the menu was left and loaded again.
+		Start();
+		Run("send Demo Button, OnClick", "wait 33", "send Pause Button, OnClick", "send Main Menu Button, OnClick", "wait 0.02");
+		IAPCross.Instance.PayNextPurchaseForTest();
+		Run("send Full Game Button, OnClick", "wait 0.02");
+		Assert.Equal("Asylum Scene", Application.loadedLevelName);
+
 		Start();
 		Run("wait 0.02");
 		IAPCross.Instance.RecordOwnedForTest("full_game");
