@@ -1425,8 +1425,14 @@ public class Client : MonoBehaviour
                 break;
                 
             // A trade swaps only the hand weapon. The stowed slot is left as it is, and zoom is
-            // not ended here, unlike a purchase.
+            // ended first, as for a purchase.
             case InteractionState.TradeForCarbine:
+                //End zoom before trading
+                if (zoomState == ZoomState.Zoomed)
+                {
+                    Zoom();
+                }
+                
                 currentWeapon = CurrentWeapon.Carbine;
                 DeactivateWeaponParents();
                 carbineParent.SetActive(true);
@@ -1469,6 +1475,12 @@ public class Client : MonoBehaviour
                 break;
                 
             case InteractionState.TradeForQK:
+                //End zoom before trading
+                if (zoomState == ZoomState.Zoomed)
+                {
+                    Zoom();
+                }
+                
                 currentWeapon = CurrentWeapon.QK;
                 DeactivateWeaponParents();
                 qkParent.SetActive(true);
@@ -1511,6 +1523,12 @@ public class Client : MonoBehaviour
                 break;
                 
             case InteractionState.TradeForSMG:
+                //End zoom before trading
+                if (zoomState == ZoomState.Zoomed)
+                {
+                    Zoom();
+                }
+                
                 currentWeapon = CurrentWeapon.SMG;
                 DeactivateWeaponParents();
                 smgParent.SetActive(true);
@@ -1553,6 +1571,12 @@ public class Client : MonoBehaviour
                 break;
                 
             case InteractionState.TradeForRayGun:
+                //End zoom before trading
+                if (zoomState == ZoomState.Zoomed)
+                {
+                    Zoom();
+                }
+                
                 currentWeapon = CurrentWeapon.RayGun;
                 DeactivateWeaponParents();
                 rayGunParent.SetActive(true);
