@@ -858,8 +858,9 @@ public class Client : MonoBehaviour
     /// <summary>
     /// Reloads the current weapon if its magazine is not full and its reserve is not empty. Ammo
     /// moves at the start and the labels change only after the animation time, so the HUD lags the
-    /// true counts during the wait. Zoom is ended first. The state is set back to Normal after the
-    /// switch in every case, including when no reload was needed.
+    /// true counts during the wait; they then show the weapon in hand, which a switch or trade
+    /// during the wait may have changed. Zoom is ended first. The state is set back to Normal
+    /// after the switch in every case, including when no reload was needed.
     /// </summary>
     public IEnumerator Reload()
     {
@@ -904,8 +905,7 @@ public class Client : MonoBehaviour
                         // so pausing extends them.
                         yield return new WaitForSeconds(1.7f);
                         
-                        currentAmmoLabel.text = pistolCurrentAmmo.ToString();
-                        totalAmmoLabel.text = pistolTotalAmmo.ToString();
+                        UpdateAmmoLabels();
                     }
                     break;
                     
@@ -932,8 +932,7 @@ public class Client : MonoBehaviour
                         
                         yield return new WaitForSeconds(3.3f);
                         
-                        currentAmmoLabel.text = carbineCurrentAmmo.ToString();
-                        totalAmmoLabel.text = carbineTotalAmmo.ToString();
+                        UpdateAmmoLabels();
                     }
                     break;
                     
@@ -960,8 +959,7 @@ public class Client : MonoBehaviour
                         
                         yield return new WaitForSeconds(2.967f);
                         
-                        currentAmmoLabel.text = qkCurrentAmmo.ToString();
-                        totalAmmoLabel.text = qkTotalAmmo.ToString();
+                        UpdateAmmoLabels();
                     }
                     break;
                     
@@ -988,8 +986,7 @@ public class Client : MonoBehaviour
                         
                         yield return new WaitForSeconds(2.767f);
                         
-                        currentAmmoLabel.text = smgCurrentAmmo.ToString();
-                        totalAmmoLabel.text = smgTotalAmmo.ToString();
+                        UpdateAmmoLabels();
                     }
                     break;
                     
@@ -1016,8 +1013,7 @@ public class Client : MonoBehaviour
                         
                         yield return new WaitForSeconds(2.3f);
                         
-                        currentAmmoLabel.text = rayGunCurrentAmmo.ToString();
-                        totalAmmoLabel.text = rayGunTotalAmmo.ToString();
+                        UpdateAmmoLabels();
                     }
                     break;
              }   
