@@ -278,7 +278,10 @@ namespace UnityEngine
 		/// <summary>Every object of the scene, active or not, in creation order.</summary>
 		public static IEnumerable<GameObject> Objects { get { return objects; } }
 
-		/// <summary>Destroys the objects left, and forgets every scene, prefab and time, as at the program's start.</summary>
+		/// <summary>
+		/// Destroys the objects left, and forgets every scene, prefab and time, as at the program's
+		/// start.
+		/// </summary>
 		public static void Reset()
 		{
 			Unload();
