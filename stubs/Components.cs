@@ -120,14 +120,14 @@ namespace UnityEngine
 	{
 	}
 
-	/// <summary>Mass 1, no gravity, no collisions: a force is one physics step of 0.02 s.</summary>
+	/// <summary>Mass 1, no gravity, no collisions: a force is one physics step, a frame long.</summary>
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
 
 		public void AddForce(Vector3 force)
 		{
-			velocity = velocity + force * 0.02f;
+			velocity = velocity + force * Engine.FrameLength;
 		}
 
 		internal void Move(float deltaTime)
