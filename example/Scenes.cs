@@ -115,11 +115,11 @@ public static class Scenes
 		Client c = player.AddComponent<Client>();
 		player.AddComponent<AudioSource>();
 		player.AddComponent<Collider>();
-		foreach (FieldInfo clip in typeof(Client).GetFields())
+		foreach (FieldInfo field in typeof(Client).GetFields())
 		{
-			if (clip.FieldType == typeof(AudioClip))
+			if (field.FieldType == typeof(AudioClip))
 			{
-				clip.SetValue(c, new AudioClip { name = clip.Name });
+				field.SetValue(c, new AudioClip { name = field.Name });
 			}
 		}
 
