@@ -33,10 +33,10 @@ public class RoundManager : MonoBehaviour {
 	public int enemiesAlive;
 	
 	/// <summary>
-	/// Spawns amount zombies one at a time, waiting speed seconds after each. Several calls run
+	/// Spawns amount zombies one at a time, waiting interval seconds after each. Several calls run
 	/// side by side.
 	/// </summary>
-	IEnumerator Spawn(int amount, float speed)
+	IEnumerator Spawn(int amount, float interval)
     {
         for (int i = 0; i < amount; i++)
         {
@@ -142,7 +142,7 @@ public class RoundManager : MonoBehaviour {
 				break;
 			}
 		
-            yield return new WaitForSeconds(speed);
+            yield return new WaitForSeconds(interval);
         }
     }
 
