@@ -695,8 +695,8 @@ public class Client : MonoBehaviour
                     
                     // Assumes the "Bullet" prefab has a Rigidbody. The force follows this
                     // transform's forward, not the spawn point's rotation.
-                    Rigidbody  projectileClone = projectileInstance.GetComponent<Rigidbody>();
-                    projectileClone.AddForce(transform.forward * 1000);
+                    Rigidbody  projectileBody = projectileInstance.GetComponent<Rigidbody>();
+                    projectileBody.AddForce(transform.forward * 1000);
                 }
                 else
                 {
@@ -732,8 +732,8 @@ public class Client : MonoBehaviour
                                                          carbineDot.transform.rotation) as GameObject;
                     }
                     
-                    Rigidbody  projectileClone = projectileInstance.GetComponent<Rigidbody>();
-                    projectileClone.AddForce(transform.forward * 1000);
+                    Rigidbody  projectileBody = projectileInstance.GetComponent<Rigidbody>();
+                    projectileBody.AddForce(transform.forward * 1000);
                 }
                 else
                 {
@@ -770,8 +770,8 @@ public class Client : MonoBehaviour
                                                          qkDot.transform.rotation) as GameObject;
                     }
                     
-                    Rigidbody  projectileClone = projectileInstance.GetComponent<Rigidbody>();
-                    projectileClone.AddForce(transform.forward * 1000);
+                    Rigidbody  projectileBody = projectileInstance.GetComponent<Rigidbody>();
+                    projectileBody.AddForce(transform.forward * 1000);
                 }
                 else
                 {
@@ -807,8 +807,8 @@ public class Client : MonoBehaviour
                                                          smgDot.transform.rotation) as GameObject;
                     }
                     
-                    Rigidbody  projectileClone = projectileInstance.GetComponent<Rigidbody>();
-                    projectileClone.AddForce(transform.forward * 1000);
+                    Rigidbody  projectileBody = projectileInstance.GetComponent<Rigidbody>();
+                    projectileBody.AddForce(transform.forward * 1000);
                 }
                 else
                 {
@@ -844,8 +844,8 @@ public class Client : MonoBehaviour
                                                          rayGunDot.transform.rotation) as GameObject;
                     }
                     
-                    Rigidbody  projectileClone = projectileInstance.GetComponent<Rigidbody>();
-                    projectileClone.AddForce(transform.forward * 1000);
+                    Rigidbody  projectileBody = projectileInstance.GetComponent<Rigidbody>();
+                    projectileBody.AddForce(transform.forward * 1000);
                 }
                 else
                 {
